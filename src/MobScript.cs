@@ -242,6 +242,7 @@ public class MobScript : MonoBehaviour
 				state = STATE.MoveRight;
 				chatbox.GetComponent<Chatbox> ().OrderWork = true;
 			} else if (Order == Name + " attack") {
+				TimerMove = 0;
 				state = STATE.Attack;
 				chatbox.GetComponent<Chatbox> ().OrderWork = true;
 			} else if (Order == Name + " yolo") {
