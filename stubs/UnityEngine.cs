@@ -83,11 +83,7 @@ namespace UnityEngine
 		public Vector3 position;
 		internal readonly List<Transform> children = new List<Transform>();
 		Transform _parent;
-		public Transform parent
-		{
-			get => _parent;
-			set { _parent?.children.Remove(this); _parent = value; value?.children.Add(this); }
-		}
+		public Transform parent { set { _parent?.children.Remove(this); _parent = value; value?.children.Add(this); } }
 		public void Translate(float x, float y, float z) => position += new Vector3(x, y, z);
 	}
 

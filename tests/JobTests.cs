@@ -14,6 +14,7 @@ public class JobTests
 		Example.Register();
 		Engine.Load(level);
 		Engine.Frame();
+		UnityEngine.Random.seed = 1;
 		FMOD_StudioSystem.instance.played.Clear();
 		Engine.log.Clear();
 		Engine.loads.Clear();
@@ -105,9 +106,9 @@ public class JobTests
 		Frames(60);
 		Assert.Equal("?", Label("Shaman"));
 		Assert.True(At("Shaman").y > 2);
-		Frames(60);
+		Frames(50);
 		Assert.Equal("YOLO", Label("Shaman"));
-		Example.Play("shamans keep calm");
+		Send("shamans keep calm");
 		Assert.Equal("?", Label("Shaman"));
 	}
 
@@ -140,7 +141,6 @@ public class JobTests
 	public void FightersLoseEachOthersStrengthUntilOneDies()
 	{
 		Start(1);
-		UnityEngine.Random.seed = 1;
 		Get("Enemy").transform.position = new Vector3(0.5f, 0, 0);
 		Frames(2);
 		Assert.Equal("10", Label("Champion"));
