@@ -23,6 +23,11 @@ public class Chatbox : MonoBehaviour
 	public int timerDuration;
 	int timer = 0;
 	/// <summary>
+	/// Letters added whose keys have stayed down since; another letter typed in between does not
+	/// make them new again.
+	/// </summary>
+	string heldLetters = string.Empty;
+	/// <summary>
 	/// Cleared before broadcasting; any mob whose StateChange matches the order sets it back to
 	/// true, which picks the success sound.
 	/// </summary>
@@ -37,11 +42,18 @@ public class Chatbox : MonoBehaviour
 
 	void FixedUpdate ()
 	{
-		if (Input.GetKeyDown(KeyCode.Escape))
+		if (Input.GetKey(KeyCode.Escape))
 		{
 			Application.LoadLevel("Menu");
 		}
 		timer--;
+		foreach (char letter in heldLetters)
+		{
+			if (!Input.GetKey((KeyCode)letter))
+			{
+				heldLetters = heldLetters.Replace(letter.ToString(), string.Empty);
+			}
+		}
 
 		// GetKey, not GetKeyDown, but the message is emptied in the same step, so a held Return
 		// sends only once.
@@ -178,12 +190,13 @@ public class Chatbox : MonoBehaviour
 		if (currentMessage.Length > 0) {
 			derniereChaine = currentMessage.Substring(currentMessage.Length-1, 1);	
 		}
-		// A repeated letter is only accepted once the timer has run out; a different letter is
-		// always accepted and restarts the timer.
-		if(letter != derniereChaine || timer < 0)
+		// A repeated or still held letter is only accepted once the timer has run out; a different
+		// letter is accepted at once and restarts the timer.
+		if((letter != derniereChaine && !heldLetters.Contains(letter)) || timer < 0)
 		{
 			currentMessage += letter;
 			timer = timerDuration;
+			heldLetters = heldLetters.Replace(letter, string.Empty) + letter;
 		}
 	}
 }

@@ -169,7 +169,7 @@ namespace UnityEngine
 		public static int height => 600;
 	}
 
-	public enum KeyCode { Backspace, Return, Escape, Space, UpArrow, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
+	public enum KeyCode { Backspace, Return, Escape, Space = ' ', UpArrow, A = 'a', B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
 
 	public static class Input
 	{

@@ -93,6 +93,13 @@ public class JobTests
 		Assert.Equal("", chatbox.currentMessage);
 		Hold(KeyCode.UpArrow, 1);
 		Assert.Equal("aab", chatbox.currentMessage);
+		// T still held while I is pressed and let go: T is not added again.
+		Hold(KeyCode.Return, 1);
+		Engine.keys.Add(KeyCode.T);
+		Frames(1);
+		Hold(KeyCode.I, 1);
+		Hold(KeyCode.T, 1);
+		Assert.Equal("ti", chatbox.currentMessage);
 	}
 
 	[Fact]
