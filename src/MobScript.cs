@@ -172,7 +172,7 @@ public class MobScript : MonoBehaviour
         }
     }
 
-    void YOPOLO()
+    void StateYolo()
     {
         if (TimerMoveYolo > TimeMoveYolo)
         {
@@ -410,7 +410,7 @@ public class MobScript : MonoBehaviour
                 StateNothing();
                 break;
             case STATE.YOLO:
-                YOPOLO();
+                StateYolo();
                 break;
             case STATE.MoveTop:
                 if (stateTXT.text != " ")
