@@ -178,8 +178,8 @@ public class MobScript : MonoBehaviour
         {
             // The int overload of Random.Range excludes the upper bound, so X and Y are each -1, 0
             // or 1.
-            X = Mathf.RoundToInt(Random.Range(-1, 2));
-            Y = Mathf.RoundToInt(Random.Range(-1, 2));
+            X = Random.Range(-1, 2);
+            Y = Random.Range(-1, 2);
             TimerMoveYolo = 0;
             // Range(0, 101) gives 0 to 100, so only 100 passes: about a 1 in 101 chance per
             // direction change to switch to attack.

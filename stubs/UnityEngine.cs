@@ -150,7 +150,6 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static int FloorToInt(float f) => (int)Math.Floor(f);
-		public static int RoundToInt(float f) => (int)Math.Round(f);
 	}
 
 	public static class Random
