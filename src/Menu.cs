@@ -25,17 +25,17 @@ public class Menu : MonoBehaviour {
 		int buttonWidth_px = Mathf.FloorToInt(buttonWidth * width);
 		int espacement_px = Mathf.FloorToInt(espacement * height);
 		
-		int nbButtons = nombreBoutons;
-		int totalButtonsHeight_px = Screen.height - 2 * offset_px- (nbButtons)*espacement_px;
-		// One extra slot is reserved for the title box, so nbButtons + 1 boxes share the height.
+		int totalButtonsHeight_px = Screen.height - 2 * offset_px- nombreBoutons*espacement_px;
+		// One extra slot is reserved for the title box, so nombreBoutons + 1 boxes share the
+		// height.
 		// Example: height 600, offset 50 px, 3 buttons, spacing 20 px gives (600-100-60)/4 = 110
 		// px each.
-		int buttonHeight_px = Mathf.FloorToInt(totalButtonsHeight_px / (nbButtons+1));
+		int buttonHeight_px = totalButtonsHeight_px / (nombreBoutons+1);
 
 		GUI.Box(new Rect((width - buttonWidth_px) / 2, offset_px, buttonWidth_px, buttonHeight_px), "Real Tiki's Strategie");
 		
 		
-		for (int i = 1; i <= nbButtons; i++)
+		for (int i = 1; i <= nombreBoutons; i++)
 		{
 			if (GUI.Button(new Rect((width - buttonWidth_px) / 2, offset_px + i*(buttonHeight_px+espacement_px), buttonWidth_px, buttonHeight_px), "Go Level " + i))
 			{
