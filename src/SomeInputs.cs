@@ -18,10 +18,8 @@ public class SomeInputs : MonoBehaviour {
 	{
 		if (Input.anyKeyDown)
 		{
-			char chr;
 			foreach (char c in Input.inputString) {
-				chr = c;
-				Debug.Log(""+chr);
+				Debug.Log(c);
 			}
 
 		}
