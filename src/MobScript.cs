@@ -351,7 +351,7 @@ public class MobScript : MonoBehaviour
             {
                 state = STATE.Nothing;
             }
-            rigidbody.velocity = new Vector3(0, 0, 0);
+            rigidbody.velocity = Vector3.zero;
             // alreadyFight is shared with the partner, so only one of the two deals the exchange
             // each round; the other's next timeout clears the flag.
             if (TimerFight > timeFight && alreadyFight == false)

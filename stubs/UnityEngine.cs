@@ -123,11 +123,12 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-		public void Normalize() => this = magnitude > 1e-5f ? this * (1 / magnitude) : new Vector3(0, 0, 0);
+		public void Normalize() => this = magnitude > 1e-5f ? this * (1 / magnitude) : zero;
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 		public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
 	}
