@@ -46,8 +46,7 @@ public class HautFonds : MonoBehaviour
 		
 		if(state == 1)
 		{
-			Color color = _renderer.color;
-			if(color.a >= maxAlpha)
+			if(_renderer.color.a >= maxAlpha)
 			{
 				// Clamped to maxAlpha so an overshoot by speedChanging is not kept.
 				_renderer.color = new Color(255f ,255f ,255f ,maxAlpha);
@@ -61,8 +60,7 @@ public class HautFonds : MonoBehaviour
 		}
 		if(state ==3 )
 		{
-			Color color = _renderer.color;
-			if(color.a <= 0f)
+			if(_renderer.color.a <= 0f)
 			{
 				_renderer.color = new Color(255f ,255f ,255f ,0f);
 				state = 0;

@@ -263,9 +263,8 @@ public class MobScript : MonoBehaviour
 
 	void UGONNADIEBIATCH()
 	{
-		Color color = GetComponent<SpriteRenderer>().color;
 		// Alpha is still near 1 only on the first dying step, so the death sound plays once.
-		if( color.a >= 0.999)
+		if( GetComponent<SpriteRenderer>().color.a >= 0.999)
 		{
 				FMOD_StudioSystem.instance.PlayOneShot ("event:/Die", transform.position);
 		}
